@@ -224,7 +224,7 @@ namespace UnityEngine {
 		}
 
 		public static void Play (float seconds) {
-			for (float t = Time.deltaTime; t < seconds + 0.001f; t += Time.deltaTime) Frame ();
+			for (int frames = (int)Math.Round (seconds / Time.deltaTime); frames > 0; frames--) Frame ();
 		}
 	}
 
