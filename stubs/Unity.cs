@@ -142,7 +142,7 @@ namespace UnityEngine {
 			objects.Remove (g);
 		}
 
-		internal static void LoadLevel (int level, Action build) {
+		internal static void LoadLevel (Action build) {
 			foreach (GameObject g in objects.ToList ()) if (g.transform.parent == null && !g.kept) Destroy (g);
 			loading = true;
 			if (build != null) build ();
@@ -288,7 +288,7 @@ namespace UnityEngine {
 		public static string identifier = "com.hunting.game";
 		public static string openedURL;
 		public static bool quit;
-		public static void LoadLevel (int level) { Engine.LoadLevel (level, levels.GetValueOrDefault (level)); }
+		public static void LoadLevel (int level) { Engine.LoadLevel (levels.GetValueOrDefault (level)); }
 		public static void OpenURL (string url) { openedURL = url; }
 		public static void Quit () { quit = true; }
 	}
