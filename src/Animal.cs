@@ -83,6 +83,8 @@ public class Animal : MonoBehaviour {
 				walkRadius = 15f;
 				randomDirection += transform.position;
 			}
+		} else {
+			randomDirection += transform.position;
 		}
 
 		// The return value is ignored; when no mesh point is found within walkRadius, hit.position
@@ -118,8 +120,8 @@ public class Animal : MonoBehaviour {
 	{
 		path = new NavMeshPath ();
 		currTarget = getPos ();
-		// An infinite x marks a failed sample; move then starts itself again immediately, so it
-		// keeps retrying until a point is found.
+		// An infinite x marks a failed sample; move then starts itself again on the next frame, so
+		// it keeps retrying until a point is found.
 		if (currTarget.x != Mathf.Infinity) {
 			agent.SetDestination (currTarget);
 			indexOfIdle = UnityEngine.Random.Range (0, idleAnim.Length);
@@ -134,6 +136,7 @@ public class Animal : MonoBehaviour {
 			}
 			isStop = false;
 		} else {
+			yield return null;
 			StartCoroutine (move ());
 		}
 	}

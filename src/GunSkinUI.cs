@@ -219,7 +219,7 @@ public class GunSkinUI : MonoBehaviour {
 		if (!SelectedGunName.Equals (string.Empty)) {
 			PlayerPrefs.SetString(SelectedGunName+"_Skin","ApplySkin");
 			ref_GunStoreUIController.SkinTexturePopUp(SelectedGunName,"Skin Applied on ");
-			ChangeSpriteImage(SelectedGunName,"buy");
+			ChangeSpriteImage(SelectedGunName,"Buy");
 			EquipButton.SetActive(false);
 			BuyButton.SetActive(false);
 		}

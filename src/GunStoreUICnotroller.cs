@@ -167,7 +167,7 @@ public class GunStoreUICnotroller : MonoBehaviour {
 
 		foreach(GunStoreController.GunStats obj in GunStoreController.Instance.AllGunsStat){
 
-			float time=GunStoreController.Instance.GetGunTime(obj.GunName);
+			float time=Mathf.Round(GunStoreController.Instance.GetGunTime(obj.GunName));
 
 			// Stored seconds become MM:SS; e.g. 605 gives 10:05 and 65 gives 01:05.
 			float Minutes=Mathf.Floor(time/60f);;
@@ -406,8 +406,7 @@ public class GunStoreUICnotroller : MonoBehaviour {
 
 	void onRewardedVideo(string _result, string _reward, int _value)
 	{
-		// Unsubscribes first so one ad result is handled once, even when RewardVideoClicked
-		// subscribed several times.
+		// Unsubscribes first so one ad result is handled once.
 		Zalrotro.IntegrationManager.Instance.OnRewardedVideoCallBack -= onRewardedVideo;
 		
 		var go = (GameObject)Instantiate(Zalrotro.IntegrationManager.Instance.DialogBox);
@@ -444,10 +443,9 @@ public class GunStoreUICnotroller : MonoBehaviour {
 
 		if (Zalrotro.IntegrationManager.Instance) {
 			
-			// Subscribes before showing the ad so the result callback is not missed.
-			Zalrotro.IntegrationManager.Instance.OnRewardedVideoCallBack += onRewardedVideo;
-			
 			if(Zalrotro.IntegrationManager.Instance.hasUnityAds_RewardedVideo()){
+				// Subscribes before showing the ad so the result callback is not missed.
+				Zalrotro.IntegrationManager.Instance.OnRewardedVideoCallBack += onRewardedVideo;
 				Zalrotro.IntegrationManager.Instance.ShowUnityAds_RewardedVideo("Cash_GunStore", 500);
 				
 				DisableThis();

@@ -1,6 +1,6 @@
 // Stand-in for the ads and analytics kit, which can't be had here: analytics are logged, and a rewarded video
 // ends on the next frame, as a real one ends after its caller has moved on, with videoResult ("Finished" unless a test
-// sets "Skipped" or "Failed").
+// sets "Skipped" or "Failed"); a test may also set hasVideo false, as when no video is loaded.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -10,6 +10,7 @@ namespace Zalrotro {
 		public static IntegrationManager Instance;
 		public GameObject DialogBox;
 		public string videoResult = "Finished";
+		public bool hasVideo = true;
 		public event Action<string, string, int> OnRewardedVideoCallBack;
 
 		public Transform getCanvasTransform {
@@ -29,7 +30,7 @@ namespace Zalrotro {
 		}
 
 		public bool hasUnityAds_RewardedVideo () {
-			return true;
+			return hasVideo;
 		}
 
 		public void ShowUnityAds_RewardedVideo (string reward, int value) {

@@ -57,11 +57,25 @@ public class HuntTests : Play {
 	}
 
 	[Fact]
-	public void ShotgunAnimalsFarFromThePlayerWanderNearHim () {
+	public void AnimalsWanderNearThePlayerInShotgunSeriesElseNearThemselves () {
 		Press ("UIManager SelectSeries shotgun");
 		Animal deer = Get<Animal> ("Deer");
 		deer.transform.position = new Vector3 (500, 0, 500);
 		Assert.InRange (Vector3.Distance (deer.getPos (), deer.player.transform.position), 0, 25);
+		PlayerPrefs.SetString ("CurrentSeries", "");
+		Assert.InRange (Vector3.Distance (deer.getPos (), deer.transform.position), 0, deer.walkRadius);
+	}
+
+	[Fact]
+	public void AnAnimalWithNoMeshInReachRetriesEachFrame () {
+		Get<UIManager> ("UIManager").SelectSeries ("rifle");
+		Animal deer = Get<Animal> ("Deer");
+		deer.transform.position = new Vector3 (20, 100, 15);
+		Press ("wait 1");
+		Assert.Equal (Mathf.Infinity, deer.currTarget.x);
+		deer.transform.position = new Vector3 (20, 0, 15);
+		Press ("wait 0.1");
+		Assert.InRange (Vector3.Distance (deer.currTarget, deer.transform.position), 0, 30);
 	}
 
 	[Fact]

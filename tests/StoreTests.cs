@@ -89,6 +89,10 @@ public class StoreTests : Play {
 	[Fact]
 	public void J13_CashForAVideoByItsResult () {
 		string[][] results = { new [] { "Finished", "Get your reward" }, new [] { "Skipped", "Video Skipped" }, new [] { "Failed", "Video Failed" } };
+		OpenStore (0);
+		Zalrotro.IntegrationManager.Instance.hasVideo = false;
+		Press ("GunStore RewardVideoClicked");
+		Zalrotro.IntegrationManager.Instance.hasVideo = true;
 		foreach (string[] r in results) {
 			OpenStore (0);
 			Zalrotro.IntegrationManager.Instance.videoResult = r [0];
@@ -158,6 +162,7 @@ public class StoreTests : Play {
 		Press ("SkinPage Equiped");
 		Assert.Equal ("ApplySkin", PlayerPrefs.GetString ("Shotgun_Skin"));
 		Assert.Equal ("Skin Applied on Shotgun Successful", Get<Text> ("ItemName").text);
+		Assert.Equal (skins.PurchaseSprite [0], skins.GunBg.sprite);
 
 		Press ("SkinPage GunSelectionPressed MP5");
 		Press ("SkinPage SkinBuy");
