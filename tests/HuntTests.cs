@@ -9,7 +9,7 @@ public class HuntTests : Play {
 	}
 
 	[Fact]
-	public void J20_PlayerStandsOnASpawnPoint () {
+	public void PlayerStandsOnASpawnPoint () {
 		Press ("Buttons PlayButtonPressed");
 		Transform player = Get<Transform> ("Player");
 		Assert.Contains (Get<Transform> ("SpawnPoints").Cast<Transform> (),
@@ -17,7 +17,7 @@ public class HuntTests : Play {
 	}
 
 	[Fact]
-	public void J21_TheStoresEquippedGunIsInHandAndChanges () {
+	public void TheStoresEquippedGunIsInHandAndChanges () {
 		PlayerPrefs.SetInt ("total_cash", 1500);
 		Press ("Buttons actionOfButton GunStore");
 		Press ("GunStore Buy_Weapon 2");
@@ -33,7 +33,7 @@ public class HuntTests : Play {
 	}
 
 	[Fact]
-	public void J22_AnimalsWalkAndIdleOnTheNavMesh () {
+	public void AnimalsWalkAndIdleOnTheNavMesh () {
 		Press ("UIManager SelectSeries rifle");
 		Animal[] animals = Animals ();
 		Vector3[] start = animals.Select (a => a.transform.position).ToArray ();
@@ -79,7 +79,7 @@ public class HuntTests : Play {
 	}
 
 	[Fact]
-	public void J23_AlertedAnimalsFleeOrChargeUntilGameOver () {
+	public void AlertedAnimalsFleeOrChargeUntilGameOver () {
 		Press ("Buttons PlayButtonPressed");
 		Animal[] animals = Animals ();
 		Animal.Alert = true;

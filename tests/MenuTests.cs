@@ -5,7 +5,7 @@ using Xunit;
 
 public class MenuTests : Play {
 	[Fact]
-	public void J1_SoundAndMusicSettingsAreSavedAndApplied () {
+	public void SoundAndMusicSettingsAreSavedAndApplied () {
 		Assert.Equal ("True", PlayerPrefs.GetString ("Sounds"));
 		Assert.Equal ("True", PlayerPrefs.GetString ("Musics"));
 		Press ("Buttons actionOfButton settings");
@@ -28,7 +28,7 @@ public class MenuTests : Play {
 	}
 
 	[Fact]
-	public void J2_PlayStartsTheHuntUntilALevelIsCompleted () {
+	public void PlayStartsTheHuntUntilALevelIsCompleted () {
 		Press ("Buttons PlayButtonPressed");
 		Assert.True (Shown ("Player"));
 		Assert.Equal ("NotSet", PlayerPrefs.GetString ("Level_Completed"));
@@ -41,7 +41,7 @@ public class MenuTests : Play {
 	}
 
 	[Fact]
-	public void J3_EachMenuButtonShowsItsPanelAloneAndReportsItsScreen () {
+	public void EachMenuButtonShowsItsPanelAloneAndReportsItsScreen () {
 		string[][] buttons = {
 			new [] { "StorePage", "StorePage", "" }, new [] { "SkinPage", "SkinPage", "Skin_Store_Screen" },
 			new [] { "MissionSelection", "MissionSelection", "" }, new [] { "play_to_levels", "SeasonSelection", "Mission_Selection_Screen" },
@@ -61,7 +61,7 @@ public class MenuTests : Play {
 	}
 
 	[Fact]
-	public void J4_BackReturnsAlongTheWayThenOffersToExit () {
+	public void BackReturnsAlongTheWayThenOffersToExit () {
 		Press ("Buttons actionOfButton StorePage");
 		Press ("Buttons actionOfButton GunStore");
 		Press ("Buttons actionOfButton back");
@@ -77,7 +77,7 @@ public class MenuTests : Play {
 	}
 
 	[Fact]
-	public void J5_FreeCurrencyAddsToTheSavedTotals () {
+	public void FreeCurrencyAddsToTheSavedTotals () {
 		Press ("Buttons actionOfButton cash");
 		Press ("Buttons actionOfButton cash");
 		Press ("Buttons actionOfButton gold");
@@ -89,7 +89,7 @@ public class MenuTests : Play {
 	}
 
 	[Fact]
-	public void J6_WatchVideoOfferPaysItsCash () {
+	public void WatchVideoOfferPaysItsCash () {
 		Press ("Buttons actionOfButton PopUpBeforeVideo");
 		Zalrotro.DialogBox dialog = Get<Zalrotro.DialogBox> ("WatchVideo");
 		Assert.Equal ("Watch Video!", dialog.title.text);
@@ -101,7 +101,7 @@ public class MenuTests : Play {
 	}
 
 	[Fact]
-	public void J7_RateUsMoreGamesAndLeaderboard () {
+	public void RateUsMoreGamesAndLeaderboard () {
 		Assert.Equal ("opens https://play.google.com/store/apps/details?id=" + Application.identifier, Press ("Buttons actionOfButton rateus"));
 		Press ("Buttons actionOfButton moregames");
 		Assert.True (Shown ("MoreGames"));

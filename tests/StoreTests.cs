@@ -11,7 +11,7 @@ public class StoreTests : Play {
 	}
 
 	[Fact]
-	public void J8_BuyAWeaponOnlyWithEnoughCash () {
+	public void BuyAWeaponOnlyWithEnoughCash () {
 		GunStoreUICnotroller store = OpenStore (600);
 		Press ("GunStore Buy_Weapon 0");
 		Assert.Equal ("Bought", PlayerPrefs.GetString ("Shotgun"));
@@ -28,7 +28,7 @@ public class StoreTests : Play {
 	}
 
 	[Fact]
-	public void J9_UpgradeFillsTheBarsUntilTheLastLevel () {
+	public void UpgradeFillsTheBarsUntilTheLastLevel () {
 		GunStoreUICnotroller.Weapons_Meta shotgun = OpenStore (2000).Weapon_Meta [0];
 		Press ("GunStore Buy_Weapon 0");
 		Press ("GunStore Upgrade_Weapon 0");
@@ -46,7 +46,7 @@ public class StoreTests : Play {
 	}
 
 	[Fact]
-	public void J10_EquipLeavesOneWeaponEquipped () {
+	public void EquipLeavesOneWeaponEquipped () {
 		GunStoreUICnotroller store = OpenStore (1500);
 		Press ("GunStore Buy_Weapon 0");
 		Press ("GunStore Buy_Weapon 1");
@@ -60,7 +60,7 @@ public class StoreTests : Play {
 	}
 
 	[Fact]
-	public void J11_BuyPlayTimeAndGrenades () {
+	public void BuyPlayTimeAndGrenades () {
 		GunStoreUICnotroller store = OpenStore (400);
 		Press ("GunStore AddGunTime Shotgun");
 		Assert.Equal (300f, PlayerPrefs.GetFloat ("Shotgun_Time"));
@@ -76,7 +76,7 @@ public class StoreTests : Play {
 	}
 
 	[Fact]
-	public void J12_PlayFromTheStoreNeedsAnEquippedWeapon () {
+	public void PlayFromTheStoreNeedsAnEquippedWeapon () {
 		OpenStore (500);
 		Press ("GunStore PlayButtonPressed");
 		Assert.Equal ("Inventory should not be Empty!", Get<Text> ("ItemName").text);
@@ -87,7 +87,7 @@ public class StoreTests : Play {
 	}
 
 	[Fact]
-	public void J13_CashForAVideoByItsResult () {
+	public void CashForAVideoByItsResult () {
 		string[][] results = { new [] { "Finished", "Get your reward" }, new [] { "Skipped", "Video Skipped" }, new [] { "Failed", "Video Failed" } };
 		OpenStore (0);
 		Zalrotro.IntegrationManager.Instance.hasVideo = false;
@@ -105,7 +105,7 @@ public class StoreTests : Play {
 	}
 
 	[Fact]
-	public void J14_StorePanels () {
+	public void StorePanels () {
 		OpenStore (0);
 		Press ("GunStore Buy_Weapon 0");
 		Press ("GunStore DisableThis");
@@ -119,7 +119,7 @@ public class StoreTests : Play {
 	}
 
 	[Fact]
-	public void J15_ShopDataIsSeededOnceAndKeptInOneCopy () {
+	public void ShopDataIsSeededOnceAndKeptInOneCopy () {
 		Assert.Equal ("NON", PlayerPrefs.GetString ("AK47_Skin"));
 		PlayerPrefs.SetFloat ("AK47_Time", 60f);
 		Application.LoadLevel (1);
@@ -141,7 +141,7 @@ public class StoreTests : Play {
 	}
 
 	[Fact]
-	public void J16_GunSkinsAreBoughtAppliedAndSetToDefault () {
+	public void GunSkinsAreBoughtAppliedAndSetToDefault () {
 		PlayerPrefs.SetInt ("total_cash", 1000);
 		Press ("Buttons actionOfButton SkinPage");
 		GunSkinUI skins = Get<GunSkinUI> ("SkinPage");

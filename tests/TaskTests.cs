@@ -12,7 +12,7 @@ public class TaskTests : Play {
 	}
 
 	[Fact]
-	public void J17_TimerTaskCountsDownTheTimePlayedToDone () {
+	public void TimerTaskCountsDownTheTimePlayedToDone () {
 		Press ("Buttons PlayButtonPressed");
 		Press ("wait 295");
 		Program.Boot ();
@@ -27,7 +27,7 @@ public class TaskTests : Play {
 	}
 
 	[Fact]
-	public void J18_KillTaskShowsTheDaysKillsToDone () {
+	public void KillTaskShowsTheDaysKillsToDone () {
 		PlayerPrefs.SetInt ("DailyChiefs", 2);
 		DailyTaskComponent task = OpenTask ("KillTask");
 		Assert.Equal ("2/5", task.taskStatus.text);
@@ -43,7 +43,7 @@ public class TaskTests : Play {
 	}
 
 	[Fact]
-	public void J19_ClaimPaysADoneTaskOnce () {
+	public void ClaimPaysADoneTaskOnce () {
 		OpenTask ("KillTask");
 		Press ("KillTask ActionBtn");
 		Assert.Equal ("Task is in progress!", Get<Zalrotro.DialogBox> ("TaskNotDone").title.text);
