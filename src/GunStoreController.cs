@@ -15,7 +15,7 @@ public class GunStoreController : MonoBehaviour {
 			// has run.
 			if(_Instance == null)
 			{
-				_Instance = FindObjectOfType(typeof(GunStoreController)) as GunStoreController;
+				_Instance = FindObjectOfType<GunStoreController>();
 			}
 
 			return _Instance;

@@ -170,7 +170,7 @@ public class GunStoreUICnotroller : MonoBehaviour {
 			float time=Mathf.Round(GunStoreController.Instance.GetGunTime(obj.GunName));
 
 			// Stored seconds become MM:SS; e.g. 605 gives 10:05 and 65 gives 01:05.
-			float Minutes=Mathf.Floor(time/60f);;
+			float Minutes=Mathf.Floor(time/60f);
 			float Seconds=time%60f;
 
 			string TimeTemp=string.Empty;
@@ -409,7 +409,7 @@ public class GunStoreUICnotroller : MonoBehaviour {
 		// Unsubscribes first so one ad result is handled once.
 		Zalrotro.IntegrationManager.Instance.OnRewardedVideoCallBack -= onRewardedVideo;
 		
-		var go = (GameObject)Instantiate(Zalrotro.IntegrationManager.Instance.DialogBox);
+		var go = Instantiate(Zalrotro.IntegrationManager.Instance.DialogBox);
 		go.name = "MyPopup";
 		go.transform.SetParent(Zalrotro.IntegrationManager.Instance.getCanvasTransform, false);
 		switch(_result)

@@ -21,9 +21,8 @@ namespace UnityEngine {
 		public override bool Equals (object o) { return base.Equals (o); }
 		public override int GetHashCode () { return base.GetHashCode (); }
 
-		public static T FindObjectOfType<T> () where T : Object { return (T)FindObjectOfType (typeof (T)); }
-		public static Object FindObjectOfType (Type type) {
-			return Engine.objects.Where (g => g.activeInHierarchy).SelectMany (g => g.components).FirstOrDefault (type.IsInstanceOfType);
+		public static T FindObjectOfType<T> () where T : Object {
+			return Engine.objects.Where (g => g.activeInHierarchy).SelectMany (g => g.components).OfType<T> ().FirstOrDefault ();
 		}
 		public static GameObject Instantiate (GameObject original) { return Engine.Instantiate (original); }
 		public static void Destroy (GameObject g) { Engine.Destroy (g); }
