@@ -90,9 +90,8 @@ public class Animal : MonoBehaviour {
 		// The return value is ignored; when no mesh point is found within walkRadius, hit.position
 		// comes back as infinity, which move checks for.
 		NavMesh.SamplePosition(randomDirection, out hit, walkRadius, 1);
-		Vector3 finalPosition = hit.position; 
 			print ("Getting pos again ");
-		return finalPosition;
+		return hit.position;
 	}
 
 	IEnumerator LetsChange()

@@ -29,8 +29,7 @@ public class DailyTaskComponent : MonoBehaviour {
     public string rewardType;
     public int rewardValue;
     void OnEnable () {
-        Text Child_text = btn.GetComponentInChildren<Text> ();
-        Child_text.text = "In Progress";
+        btn.GetComponentInChildren<Text> ().text = "In Progress";
 		GC = FindObjectOfType<GameController> ();
         btn.interactable = true;
     }
@@ -60,12 +59,11 @@ public class DailyTaskComponent : MonoBehaviour {
                 btn.interactable = true;
                 isTime = false;
             } else if (PlayerPrefs.GetString (this.gameObject.name).Equals ("Claimed")) {
-                Text Child_text = btn.GetComponentInChildren<Text> ();
                 // Each time a claimed timer row is displayed, TotalDailyTask goes down by one.
                 PlayerPrefs.SetInt ("TotalDailyTask", PlayerPrefs.GetInt ("TotalDailyTask") - 1);
                 taskStatus.text = String.Format ("{0:0}:{1:00}", 0, 0);
                 bar.fillAmount = 1;
-                Child_text.text = "Claimed";
+                btn.GetComponentInChildren<Text> ().text = "Claimed";
                 isTime = false;
             } else {
                 timer -= Time.deltaTime;
@@ -81,8 +79,7 @@ public class DailyTaskComponent : MonoBehaviour {
                     // Only "NotDone" moves to "Done", so a state already set is never overwritten.
                     if (PlayerPrefs.GetString (this.gameObject.name).Equals("NotDone")) {
                         PlayerPrefs.SetString (this.gameObject.name, "Done");
-                        Text Child_text = btn.GetComponentInChildren<Text> ();
-                        Child_text.text = "Claim";
+                        btn.GetComponentInChildren<Text> ().text = "Claim";
                         Sound (Completed);
                         OnCompletedUI ();
                     }
@@ -93,8 +90,7 @@ public class DailyTaskComponent : MonoBehaviour {
     void OnCompletedUI () {
         bar.fillAmount = 1;
         if (taskType == "timer") {
-            Text Child_text = btn.GetComponentInChildren<Text> ();
-            Child_text.text = "Claim";
+            btn.GetComponentInChildren<Text> ().text = "Claim";
             taskStatus.text = String.Format ("{0:0}:{1:00}", 0, 0);
         } else if (taskType == "kill_target") {
             btn.GetComponentInChildren<Text> ().text = "Claim";
@@ -163,15 +159,13 @@ public class DailyTaskComponent : MonoBehaviour {
         print (PlayerPrefs.GetInt ("TotalDailyTask"));
         if (PlayerPrefs.GetString (this.gameObject.name).Equals ("NotDone")) {
             GameController GC=FindObjectOfType<GameController>();
-            GameObject tmp_pop=GC.popup;
-            GameObject pop =Instantiate(tmp_pop);
+            GameObject pop =Instantiate(GC.popup);
             pop.name="TaskNotDone";
             pop.GetComponent<Zalrotro.DialogBox> ().setDialog ("Task is in progress!", "Complete it to claim your reward.", "OK", "ok");
 			pop.gameObject.transform.SetParent (GC.gameObject.transform, false);
         } else if (PlayerPrefs.GetString (this.gameObject.name).Equals ("Claimed")) {
             GameController GC=FindObjectOfType<GameController>();
-            GameObject tmp_pop=GC.popup;
-            GameObject pop =Instantiate(tmp_pop);
+            GameObject pop =Instantiate(GC.popup);
             // When no tasks are left to count, the message points the player to the next day.
             if (PlayerPrefs.GetInt ("TotalDailyTask") <= 0) {
                 pop.GetComponent<Zalrotro.DialogBox> ().setDialog ("Already Claimed", "You have claimed this reward \n already Come back tomorrow for more", "OK", "ok");
@@ -183,22 +177,18 @@ public class DailyTaskComponent : MonoBehaviour {
             print ("Total daily tasks : _ " + PlayerPrefs.GetString ("DailyTaskAll") + " _ " + PlayerPrefs.GetInt ("TotalDailyTask"));
         } else if (PlayerPrefs.GetString (this.gameObject.name).Equals ("Done")) {
             GameController GC=FindObjectOfType<GameController>();
-            GameObject tmp_pop=GC.popup;
-            GameObject pop =Instantiate(tmp_pop);
+            GameObject pop =Instantiate(GC.popup);
 			if (rewardType == "cash") {
 				GC.UpdateCash (rewardValue);
-                string popup_message="Congrats! You got " + rewardValue + " Cash Reward!";
-                pop.GetComponent<Zalrotro.DialogBox> ().setDialog ("Task Completed!", popup_message, "CONTINUE", "ok");
+                pop.GetComponent<Zalrotro.DialogBox> ().setDialog ("Task Completed!", "Congrats! You got " + rewardValue + " Cash Reward!", "CONTINUE", "ok");
 			} else if (rewardType == "gold") {
 				GC.UpdateGold (rewardValue);
-                string popup_message="Congrats! You got " + rewardValue + " Gold Reward!";
-                pop.GetComponent<Zalrotro.DialogBox> ().setDialog ("Task Completed!", popup_message, "CONTINUE", "ok");
+                pop.GetComponent<Zalrotro.DialogBox> ().setDialog ("Task Completed!", "Congrats! You got " + rewardValue + " Gold Reward!", "CONTINUE", "ok");
 			}
             pop.name="TaskDone";
 			pop.gameObject.transform.SetParent (GC.gameObject.transform, false);
             Sound (Collected);
-            Text Child_text = btn.GetComponentInChildren<Text> ();
-            Child_text.text = "Claimed!";
+            btn.GetComponentInChildren<Text> ().text = "Claimed!";
             // Saved as "Claimed" before the counter drops, so a second tap shows the claimed popup
             // and cannot pay out twice.
             PlayerPrefs.SetString (this.gameObject.name, "Claimed");

@@ -44,7 +44,7 @@ public class GunSkinUI : MonoBehaviour {
 				int Cash=obj.GunSkinPrice;
 				
 				if (Cash <= PlayerPrefs.GetInt ("total_cash")) {
-					PlayerPrefs.SetInt ("total_cash", ((PlayerPrefs.GetInt ("total_cash"))) - Cash);
+					PlayerPrefs.SetInt ("total_cash", PlayerPrefs.GetInt ("total_cash") - Cash);
 					
 					// Buying applies the skin at once, so both buttons are hidden afterwards.
 					PlayerPrefs.SetString (obj.GunName+"_Skin","ApplySkin");
@@ -110,7 +110,6 @@ public class GunSkinUI : MonoBehaviour {
 	public void UpdateGunNameWithPrice(string GunName){
 		foreach(	GunStoreController.GunStats obj in GunStoreController.Instance.AllGunsStat){
 			if(obj.GunName.Equals(GunName)){
-				int Cash=obj.GunSkinPrice;
 				GunNameText.text=GunName+" SKIN";
 				if(PlayerPrefs.GetString(GunName+"_Skin").Equals("ApplySkin")){
 					PriceLable.SetActive (false);					
@@ -121,7 +120,7 @@ public class GunSkinUI : MonoBehaviour {
 				else{
 					PriceLable.SetActive(false);					
 				}
-				Price.text="PRICE: "+Cash;
+				Price.text="PRICE: "+obj.GunSkinPrice;
 			}
 		}
 		

@@ -112,14 +112,14 @@ public class GunStoreController : MonoBehaviour {
 	//gets the prce of the skins in gun store
 	public int GetSkinPrice(string GunName){
 
-		int temp=0;	
+		int price=0;	
 		// No break, so with duplicate names the last match wins; an unknown name returns 0.
 		foreach(GunStoreController.GunStats obj in AllGunsStat){
 			if(obj.GunName.Equals(GunName)){
-				temp=obj.GunSkinPrice;
+				price=obj.GunSkinPrice;
 			}
 		}
-		return temp;
+		return price;
 	}
 
 	public void OpenRewardVideoCallBack(){

@@ -231,14 +231,10 @@ public class GunStoreUICnotroller : MonoBehaviour {
 		// "Grenade" is handled separately; every other value is looked up as a gun name.
 		if(GunOrGrenade.Equals("Grenade") ){
 			if (GunStoreController.Instance.CashToBuyGrenade <= PlayerPrefs.GetInt ("total_cash")) {
-				PlayerPrefs.SetInt ("total_cash", ((PlayerPrefs.GetInt ("total_cash"))) - GunStoreController.Instance.CashToBuyGrenade);
-				
-				int Grenades = GunStoreController.Instance.GetGrenadeCount();
-				
-				
+				PlayerPrefs.SetInt ("total_cash", PlayerPrefs.GetInt ("total_cash") - GunStoreController.Instance.CashToBuyGrenade);
 				
 				// Adds the shop's GrenadeCount pack size to the saved count.
-				PlayerPrefs.SetInt ("GrenadeCount", GunStoreController.Instance.GrenadeCount+Grenades);
+				PlayerPrefs.SetInt ("GrenadeCount", GunStoreController.Instance.GrenadeCount+GunStoreController.Instance.GetGrenadeCount());
 				
 				UpdateCashText ();
 				UpdateAllText ();
@@ -259,10 +255,9 @@ public class GunStoreUICnotroller : MonoBehaviour {
 					
 					// Time is added in seconds, adding TotalBuyTime to what is already saved.
 					if (Cash <= PlayerPrefs.GetInt ("total_cash")) {
-						PlayerPrefs.SetInt ("total_cash", ((PlayerPrefs.GetInt ("total_cash"))) - Cash);
+						PlayerPrefs.SetInt ("total_cash", PlayerPrefs.GetInt ("total_cash") - Cash);
 						
-						float GunTime = PlayerPrefs.GetFloat (obj.GunName+"_Time");
-						PlayerPrefs.SetFloat (obj.GunName+"_Time", GunTime+obj.TotalBuyTime);
+						PlayerPrefs.SetFloat (obj.GunName+"_Time", PlayerPrefs.GetFloat (obj.GunName+"_Time")+obj.TotalBuyTime);
 						
 						UpdateAllText ();
 						UpdateCashText ();
@@ -517,8 +512,7 @@ public class GunStoreUICnotroller : MonoBehaviour {
 	/// </summary>
 	public void OpenEarnedCash(){
 		DisableAll ();
-		int cash = PlayerPrefs.GetInt ("total_cash");
-		PlayerPrefs.SetInt ("total_cash", cash + 500);
+		PlayerPrefs.SetInt ("total_cash", PlayerPrefs.GetInt ("total_cash") + 500);
 		UpdateCashText ();
 		EarnedCash.SetActive (true);
 	}

@@ -107,12 +107,12 @@ public class InGameController : MonoBehaviour {
 
 	public void ChangeWeapon(){
 
-		string temp = inputcontroller.GetNextGunNumber ();
+		string nextGunName = inputcontroller.GetNextGunNumber ();
 
 		// No break, so the last entry with a matching name wins.
 		for (int i = 0; i < playerweapons.weaponOrder.Length; i++) {
 			
-			if (playerweapons.weaponOrder [i].name.Equals (temp)) {
+			if (playerweapons.weaponOrder [i].name.Equals (nextGunName)) {
 				WeaponIndex = i;
 				print ("found");
 			}

@@ -10,7 +10,7 @@ public class PlayerPositionSwitcher : MonoBehaviour {
 		// valid; an empty array throws.
 		int rand = Random.Range (0, randomPoints.Length);
 		transform.position = randomPoints [rand].position;
-		transform.localEulerAngles = new Vector3 (randomPoints [rand].localEulerAngles.x, randomPoints [rand].localEulerAngles.y, randomPoints [rand].localEulerAngles.z);	
+		transform.localEulerAngles = randomPoints [rand].localEulerAngles;	
 	}
 
 }
