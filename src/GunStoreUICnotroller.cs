@@ -49,7 +49,7 @@ public class GunStoreUICnotroller : MonoBehaviour {
 		// Clears every bought weapon first so that at most one weapon ends up marked "_Equipped".
 		UnEquip_Weapons ();
 		
-		PlayerPrefs.SetString ( Weapon_Meta [Weapon_No].Weapon.ToString()+"_Equipped", "true");
+		PlayerPrefs.SetString ( Weapon_Meta [Weapon_No].Weapon+"_Equipped", "true");
 		Weapon_Meta [Weapon_No].Equip_btn.SetActive (false);
 		Weapon_Meta [Weapon_No].Equipped_btn.SetActive (true);
 		UpdateAllMeta_Values ();
@@ -61,12 +61,12 @@ public class GunStoreUICnotroller : MonoBehaviour {
 			
 			// Only bought weapons are touched; unbought ones keep their current equip flag and
 			// buttons.
-			if (PlayerPrefs.GetString (Weapon_Meta [i].Weapon.ToString ()) == "Bought") {
+			if (PlayerPrefs.GetString (Weapon_Meta [i].Weapon) == "Bought") {
 				
 				Weapon_Meta [i].Equip_btn.SetActive (true);
 				Weapon_Meta [i].Equipped_btn.SetActive (false);
 				
-				PlayerPrefs.SetString (Weapon_Meta [i].Weapon.ToString () + "_Equipped", "false");
+				PlayerPrefs.SetString (Weapon_Meta [i].Weapon + "_Equipped", "false");
 				
 			}
 			
@@ -77,7 +77,7 @@ public class GunStoreUICnotroller : MonoBehaviour {
 		// Uses <= so a player whose cash exactly equals the price can still buy, leaving 0.
 		if (Weapon_Meta [Weapon_No].W_Price <= PlayerPrefs.GetInt ("total_cash")) {
 			
-			PlayerPrefs.SetString (Weapon_Meta [Weapon_No].Weapon.ToString (), "Bought");
+			PlayerPrefs.SetString (Weapon_Meta [Weapon_No].Weapon, "Bought");
 			PlayerPrefs.SetInt ("total_cash", PlayerPrefs.GetInt ("total_cash") - (Weapon_Meta [Weapon_No].W_Price));
 			OpenPurchasePopUp (Weapon_No);
 			UpdateCashText();
@@ -91,16 +91,16 @@ public class GunStoreUICnotroller : MonoBehaviour {
 	public void Upgrade_Weapon(int Weapon_No){
 		// The stored "_UP" level (0 when unset) indexes UP_Value; e.g. level 2 charges
 		// UP_Value[2].
-		if (Weapon_Meta [Weapon_No].UP_Value [PlayerPrefs.GetInt (Weapon_Meta [Weapon_No].Weapon.ToString () + "_UP")] <= PlayerPrefs.GetInt ("total_cash")) {
+		if (Weapon_Meta [Weapon_No].UP_Value [PlayerPrefs.GetInt (Weapon_Meta [Weapon_No].Weapon + "_UP")] <= PlayerPrefs.GetInt ("total_cash")) {
 			
 			
 			// A level equal to UP_Value.Length means fully upgraded, so the button is hidden
 			// instead of charging.
-			if (Weapon_Meta [Weapon_No].UP_Value.Length - 1 >= PlayerPrefs.GetInt (Weapon_Meta [Weapon_No].Weapon.ToString () + "_UP")) {
-				PlayerPrefs.SetInt ("total_cash", PlayerPrefs.GetInt ("total_cash") - (Weapon_Meta [Weapon_No].UP_Value [PlayerPrefs.GetInt (Weapon_Meta [Weapon_No].Weapon.ToString () + "_UP")]));
+			if (Weapon_Meta [Weapon_No].UP_Value.Length - 1 >= PlayerPrefs.GetInt (Weapon_Meta [Weapon_No].Weapon + "_UP")) {
+				PlayerPrefs.SetInt ("total_cash", PlayerPrefs.GetInt ("total_cash") - (Weapon_Meta [Weapon_No].UP_Value [PlayerPrefs.GetInt (Weapon_Meta [Weapon_No].Weapon + "_UP")]));
 				
 				// Level rises by one after paying, so the next press reads the next price.
-				PlayerPrefs.SetInt (Weapon_Meta [Weapon_No].Weapon.ToString () + "_UP", PlayerPrefs.GetInt (Weapon_Meta [Weapon_No].Weapon.ToString () + "_UP") + 1);
+				PlayerPrefs.SetInt (Weapon_Meta [Weapon_No].Weapon + "_UP", PlayerPrefs.GetInt (Weapon_Meta [Weapon_No].Weapon + "_UP") + 1);
 			} else {
 				Weapon_Meta [Weapon_No].UP_btn.SetActive (false);
 			}
@@ -121,17 +121,17 @@ public class GunStoreUICnotroller : MonoBehaviour {
 		
 
 		for (int i = 0; i <= Weapon_Meta.Length - 1; i++) {
-			if (PlayerPrefs.GetString (Weapon_Meta [i].Weapon.ToString ()) == "Bought") {
+			if (PlayerPrefs.GetString (Weapon_Meta [i].Weapon) == "Bought") {
 				Weapon_Meta [i].B_btn.SetActive (false);
 				
-				print (Weapon_Meta [i].Weapon.ToString () + " " + PlayerPrefs.GetInt (Weapon_Meta [i].Weapon.ToString () + "_UP").ToString ());
+				print (Weapon_Meta [i].Weapon + " " + PlayerPrefs.GetInt (Weapon_Meta [i].Weapon + "_UP").ToString ());
 				
 				// Upgrade price is shown only while the level is still a valid UP_Value index.
 				if (Weapon_Meta [i].UP_Value.Length - 1 >=
-					PlayerPrefs.GetInt (Weapon_Meta [i].Weapon.ToString () + "_UP")) {
+					PlayerPrefs.GetInt (Weapon_Meta [i].Weapon + "_UP")) {
 					Weapon_Meta [i].Upgrade_Text.text = "UPGRADE " + 
 						Weapon_Meta [i].UP_Value [
-						PlayerPrefs.GetInt (Weapon_Meta [i].Weapon.ToString () + "_UP")
+						PlayerPrefs.GetInt (Weapon_Meta [i].Weapon + "_UP")
 						] + " $";
 					
 					Weapon_Meta [i].UP_btn.SetActive (true);
@@ -140,22 +140,22 @@ public class GunStoreUICnotroller : MonoBehaviour {
 				}				
 				// Stat bars are filled only after the first upgrade writes "_UP"; D_Val, FR_Val
 				// and C_Val are indexed by that level, so each needs one entry more than UP_Value.
-				if (PlayerPrefs.HasKey (Weapon_Meta [i].Weapon.ToString () + "_UP")) {				
-					Weapon_Meta [i].Damage.fillAmount = Weapon_Meta [i].D_Val [PlayerPrefs.GetInt (Weapon_Meta [i].Weapon.ToString () + "_UP")];				
-					Weapon_Meta [i].FireRate.fillAmount = Weapon_Meta [i].FR_Val [PlayerPrefs.GetInt (Weapon_Meta [i].Weapon.ToString () + "_UP")];				
-					Weapon_Meta [i].Capacity.fillAmount = Weapon_Meta [i].C_Val [PlayerPrefs.GetInt (Weapon_Meta [i].Weapon.ToString () + "_UP")];					
+				if (PlayerPrefs.HasKey (Weapon_Meta [i].Weapon + "_UP")) {				
+					Weapon_Meta [i].Damage.fillAmount = Weapon_Meta [i].D_Val [PlayerPrefs.GetInt (Weapon_Meta [i].Weapon + "_UP")];				
+					Weapon_Meta [i].FireRate.fillAmount = Weapon_Meta [i].FR_Val [PlayerPrefs.GetInt (Weapon_Meta [i].Weapon + "_UP")];				
+					Weapon_Meta [i].Capacity.fillAmount = Weapon_Meta [i].C_Val [PlayerPrefs.GetInt (Weapon_Meta [i].Weapon + "_UP")];					
 				}
 			} else {
 				Weapon_Meta [i].B_btn.SetActive (true);
 				Weapon_Meta [i].UP_btn.SetActive (false);
 			}
 			
-			if (PlayerPrefs.GetString (Weapon_Meta [i].Weapon.ToString () + "_Equipped") == "true") {
+			if (PlayerPrefs.GetString (Weapon_Meta [i].Weapon + "_Equipped") == "true") {
 				Weapon_Meta [i].Equip_btn.SetActive (false);
 				Weapon_Meta [i].Equipped_btn.SetActive (true);
 				// The start button is shown once any weapon is equipped; this loop never hides it.
 				StartButton.SetActive (true);
-			} else if (PlayerPrefs.GetString (Weapon_Meta [i].Weapon.ToString ()) == "Bought") {
+			} else if (PlayerPrefs.GetString (Weapon_Meta [i].Weapon) == "Bought") {
 				Weapon_Meta [i].Equip_btn.SetActive (true);
 				Weapon_Meta [i].Equipped_btn.SetActive (false);
 			}
@@ -288,7 +288,7 @@ public class GunStoreUICnotroller : MonoBehaviour {
 			
 			// Play is allowed only if some weapon carries the "_Equipped" flag; otherwise a
 			// warning pop-up is shown.
-			if (PlayerPrefs.GetString (Weapon_Meta [i].Weapon.ToString () + "_Equipped") == "true") {
+			if (PlayerPrefs.GetString (Weapon_Meta [i].Weapon + "_Equipped") == "true") {
 				
 				WeaponEquipped = true;
 			}
@@ -479,7 +479,7 @@ public class GunStoreUICnotroller : MonoBehaviour {
 
 	public void OpenPurchasePopUp(int i){
 		DisableAll ();
-		ItemName.text = Weapon_Meta[i].Weapon.ToString()+" Purchased.";
+		ItemName.text = Weapon_Meta[i].Weapon+" Purchased.";
 		PurchaseTimeUp.SetActive (true);
 	}
 
@@ -491,7 +491,7 @@ public class GunStoreUICnotroller : MonoBehaviour {
 
 	public void OpenUpgradePopUp(int i){
 		DisableAll ();
-		ItemName.text = Weapon_Meta[i].Weapon.ToString()+" Upgraded.";
+		ItemName.text = Weapon_Meta[i].Weapon+" Upgraded.";
 		PurchaseTimeUp.SetActive (true);
 	}
 
