@@ -6,7 +6,7 @@ using UnityEngine.AI;
 public class Animal : MonoBehaviour {
 
 	public enum Animals{Deer,Bear,Rhino,Rabit};
-	public Animal.Animals TypeOfAnimal;
+	public Animals TypeOfAnimal;
 
 
 	/// <summary>

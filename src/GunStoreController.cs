@@ -69,7 +69,7 @@ public class GunStoreController : MonoBehaviour {
 
 	 void SetInitailReferneces(){
 
-		foreach(GunStoreController.GunStats obj in AllGunsStat){
+		foreach(GunStats obj in AllGunsStat){
 			// Seeds time 0 and skin "NON" once per gun; a key that already exists is left alone so
 			// saved progress is kept.
 			if(!PlayerPrefs.HasKey( obj.GunName+"_Time")){
@@ -114,7 +114,7 @@ public class GunStoreController : MonoBehaviour {
 
 		int price=0;	
 		// No break, so with duplicate names the last match wins; an unknown name returns 0.
-		foreach(GunStoreController.GunStats obj in AllGunsStat){
+		foreach(GunStats obj in AllGunsStat){
 			if(obj.GunName.Equals(GunName)){
 				price=obj.GunSkinPrice;
 			}
